@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneSwaper : MonoBehaviour {
+
+	int curScene;
+
+	void Awake() {
+		curScene = SceneManager.GetActiveScene().buildIndex;
+	}
+
+	/// <summary>
+	/// Advances to the next build index and wraps to scene 0 after the last one.
+	/// </summary>
+	public void NextScene() {
+		if (curScene + 1 <= SceneManager.sceneCountInBuildSettings - 1) {
+			SceneManager.LoadScene(curScene + 1);
+		} else {
+			SceneManager.LoadScene(0);
+		}
+	}
+}
