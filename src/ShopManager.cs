@@ -24,7 +24,7 @@ public class ShopManager : MonoBehaviour {
 	public static int currentSelectItemIndex;
 
 	private GameObject parent;
-	public CameraMove mainCamera;
+	public ShopCamera mainCamera;
 
 	public ShopItemStats[] loadStats;
 	public ParametrsStats[] paramStats;
@@ -338,7 +338,7 @@ public class ShopManager : MonoBehaviour {
 		InitParametrs (i);
 		trains[i].gameObject.SetActive (true);
 		trains[i].target = trainLines[i % trainLines.Count].target.transform;
-		mainCamera.InitMove (trainLines[i % trainLines.Count].trainCamera.transform);
+		mainCamera.SetPosition (trainLines[i % trainLines.Count].trainCamera.transform);
 		Instance.Save ();
 	}
 

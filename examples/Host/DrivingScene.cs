@@ -1,0 +1,6 @@
+public static class DrivingScene
+{
+    public static void Build()
+    {
+    }
+}
