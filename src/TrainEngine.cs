@@ -237,8 +237,7 @@ public class TrainEngine : MonoBehaviour {
                         && CheckPath(objTemp.path.ToArray()))
                     {
                         // Rewrites the candidate's own waypoint list in GetPath order.
-                        objTemp.path.Clear();
-                        objTemp.path.AddRange(objTemp.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count - 1].position));
+                        objTemp.path = new List<Transform>(objTemp.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count - 1].position));
                         nextParent.Add(objTemp);
                     }
                                                        
