@@ -45,7 +45,7 @@ public class ShopTrainObj
 
     /// <summary>
     /// Adds a "Train{k}" parameter for each carriage the current Count level allows that has none
-    /// yet. Its levels go up to the number of capacity price rows.
+    /// yet. Its levels go up to the last capacity price row.
     /// </summary>
     public void InitCapacity()
     {
@@ -53,7 +53,7 @@ public class ShopTrainObj
         {
             if (GetParamById("Train" + k) == null)
             {
-                ParametrsStats p = ShopManager.Instance.InitNewParams("Train" + k, "Train" + k, 0, ShopManager.Instance.capacityStats.Length);
+                ParametrsStats p = ShopManager.Instance.InitNewParams("Train" + k, "Train" + k, 0, ShopManager.Instance.capacityStats.Length - 1);
                 LoadParam(p);
                 paramStats.Add(p);
             }

@@ -194,7 +194,6 @@ public static class DrivingScene
     {
         AudioSource source = Make(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
         source.clip = Clip(clip);
-        source.loop = true;
         return source;
     }
 }

@@ -63,8 +63,14 @@ public static class HostGame
         {
             return "Not shown: " + name;
         }
+        Canvas canvas = UnityEngine.Object.FindObjectOfType<Canvas>();
         command.action(arg);
         Engine.Frame();
+        if (canvas == null)
+        {
+            // A loaded scene shows once its scripts have started.
+            Engine.Frame();
+        }
         return string.Empty;
     }
 

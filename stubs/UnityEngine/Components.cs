@@ -56,10 +56,7 @@ namespace UnityEngine
     /// <summary>Has no mesh here, so it touches nothing.</summary>
     public class MeshCollider : Collider { }
 
-    public class Rigidbody : Component
-    {
-        public bool isKinematic;
-    }
+    public class Rigidbody : Component { }
 
     public class Canvas : Behaviour { }
 
@@ -73,7 +70,7 @@ namespace UnityEngine
     {
         [SerializeField] float m_Pitch = 1, m_Volume = 1;
         public AudioClip clip;
-        public bool playOnAwake = true, loop;
+        public bool playOnAwake = true;
         public float spatialBlend, minDistance = 1, maxDistance = 500;
         public AudioRolloffMode rolloffMode;
 
@@ -89,7 +86,6 @@ namespace UnityEngine
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp(value, 0, 1); } }
 
         public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip oneShot) => PlayOneShot(oneShot, 1);
         public void PlayOneShot(AudioClip oneShot, float volumeScale) => playedOneShots.Add(oneShot);
     }
@@ -106,7 +102,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => System.Console.WriteLine(message);
-        public static void LogWarning(object message) => System.Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => System.Console.WriteLine("Error: " + message);
     }
 }

@@ -91,21 +91,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Vector3 f = this * Vector3.forward, u = this * Vector3.up;
-                float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
-                float ey = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
-                Quaternion rest = Inverse(Euler(ex, ey, 0)) * this;
-                float ez = (float)Math.Atan2(2 * (rest.w * rest.z), 1 - 2 * rest.z * rest.z) * Mathf.Rad2Deg;
-                return new Vector3(Repeat360(ex), Repeat360(ey), Repeat360(ez));
-            }
-        }
-
-        static float Repeat360(float a) => (a % 360 + 360) % 360;
-
         /// <summary>The rotation whose forward is the given direction, keeping its up near upwards.</summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
@@ -155,12 +140,6 @@ namespace UnityEngine
             if (a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
             return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
         }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
-            return d > 1 - 1e-6f ? 0 : (float)Math.Acos(Math.Min(d, 1)) * 2 * Mathf.Rad2Deg;
-        }
     }
 
     public static class Mathf
@@ -188,9 +167,6 @@ namespace UnityEngine
 
         /// <summary>An int from min up to but not including max.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
-
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
     public struct Color

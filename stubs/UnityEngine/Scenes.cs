@@ -71,10 +71,7 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone { get; internal set; }
-    }
+    public class AsyncOperation { }
 
     /// <summary>A load happens at the end of the frame: the scene's objects go, the next scene is built.</summary>
     public class SceneManager
@@ -82,7 +79,6 @@ namespace UnityEngine.SceneManagement
         static (string name, Action build)[] buildList = new (string, Action)[0];
         static int active = -1;
         static int pending = -1;
-        static AsyncOperation operation;
 
         /// <summary>The stand-in's own call: the host's build list, each scene built by its action.</summary>
         public static void SetBuildList(params (string name, Action build)[] scenes) => buildList = scenes;
@@ -98,7 +94,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             LoadScene(sceneName);
-            return operation = new AsyncOperation();
+            return new AsyncOperation();
         }
 
         internal static void LoadPending()
@@ -107,8 +103,6 @@ namespace UnityEngine.SceneManagement
             active = pending;
             pending = -1;
             Engine.Build(buildList[active].build);
-            if (operation != null) operation.isDone = true;
-            operation = null;
         }
     }
 }

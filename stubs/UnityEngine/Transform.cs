@@ -30,14 +30,7 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward => rotation * Vector3.forward;
@@ -58,8 +51,6 @@ namespace UnityEngine
             get { return parentValue; }
             set { SetParent(value, true); }
         }
-
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
