@@ -118,11 +118,7 @@ public static class DrivingScene
         sounds.sndEngine = Sound("Engine", sounds.transform, "engine");
         sounds.sndADS = Sound("Ads", sounds.transform, "ads");
 
-        GameObject audio = Make("AudioManager", null, typeof(AudioSource));
-        audio.GetComponent<AudioSource>().playOnAwake = false;
-        AudioManager audioManager = audio.AddComponent<AudioManager>();
-        Set(audioManager, "menuMusic", Clip("menuMusic"));
-        Set(audioManager, "gameMusic", Clip("gameMusic"));
+        Audio();
 
         GameManager game = Make("GameManager", null, typeof(GameManager)).GetComponent<GameManager>();
         game.saver = HostGame.Saver;

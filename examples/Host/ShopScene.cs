@@ -24,17 +24,13 @@ public static class ShopScene
         Make("SaveManager", null, typeof(SaveManager));
         Make("LoadingManager", null, typeof(LoadingManager));
 
-        GameObject audio = Make("AudioManager", null, typeof(AudioSource));
-        audio.GetComponent<AudioSource>().playOnAwake = false;
-        AudioManager audioManager = audio.AddComponent<AudioManager>();
-        Set(audioManager, "menuMusic", Clip("menuMusic"));
-        Set(audioManager, "gameMusic", Clip("gameMusic"));
+        AudioManager audioManager = Audio();
         Set(audioManager, "clickClip", Clip("click"));
         Set(audioManager, "applyClip", Clip("apply"));
         Set(audioManager, "deniedClip", Clip("denied"));
         for (int i = 0; i < 3; i++)
         {
-            Make("Pool" + i, audio.transform, typeof(AudioSource));
+            Make("Pool" + i, audioManager.transform, typeof(AudioSource));
         }
 
         ShopManager shop = Make("ShopManager", null, typeof(ShopManager)).GetComponent<ShopManager>();
@@ -103,15 +99,15 @@ public static class ShopScene
         for (int i = 0; i < 6; i++)
         {
             ShopParamItem row = Make("Param" + i, ui.screenTrain.transform, typeof(RectTransform), typeof(ShopParamItem)).GetComponent<ShopParamItem>();
-            row.nameText = Text("Name", row.transform, string.Empty);
-            row.lvlText = Text("Level", row.transform, string.Empty);
+            row.nameText = Text(row.name + "Name", row.transform, string.Empty);
+            row.lvlText = Text(row.name + "Level", row.transform, string.Empty);
             shop.parametrs.Add(row);
             HostGame.Wire("up " + i, row.gameObject, _ => Click(row.UpgradeParam));
         }
         for (int i = 0; i < 5; i++)
         {
             ShopCapacityTrain slot = Make("Carriage" + i, ui.screenCoach.transform, typeof(RectTransform), typeof(ShopCapacityTrain)).GetComponent<ShopCapacityTrain>();
-            slot.lvlText = Text("Level", slot.transform, string.Empty);
+            slot.lvlText = Text(slot.name + "Level", slot.transform, string.Empty);
             slot.lockedMark = Image("Locked", slot.transform, "locked").gameObject;
             shop.capacityTrain.Add(slot);
             HostGame.Wire("cap " + i, slot.gameObject, _ => Click(slot.UpgradeCapacity));
