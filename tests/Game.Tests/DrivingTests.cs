@@ -88,6 +88,7 @@ public class DrivingTests
         Play.Do("accel 1", "wait 5");
         float speed = TrainStastController.Instance.status.speed;
         Assert.InRange(speed, 5, 20);
+        Assert.InRange(TrainStastController.Instance.status.angle, 10, 40);
         Assert.True(engine.pitch > 0.5f && engine.volume > 0.5f);
         Assert.InRange((Head.transform.position - new Vector3(0, 0, 60)).magnitude, DrivingScene.Radius - 2, DrivingScene.Radius + 0.5f);
         Assert.True(Head.transform.position.z > 70);
