@@ -90,20 +90,12 @@ public class WaypointCircuit : MonoBehaviour
 
     /// <summary>
     /// Returns the index after the item nearest to position (wrapping to 0), so a part standing
-    /// there drives on towards the head. Only items from minIndex on are searched: a part behind
-    /// the head is never nearest to the head's own first points. On ties the lower index wins.
+    /// there drives on towards the head. Only items from minIndex on are searched
+    /// (InstanceManager.FindSoClosePoint): a part behind the head is never nearest to the head's
+    /// own first points.
     /// </summary>
     public int GetSoClosePosition(Vector3 position, int minIndex)
     {
-        List<Transform> items = waypointList.items;
-        int nearest = minIndex;
-        for (int i = minIndex + 1; i < items.Count; i++)
-        {
-            if ((items[i].position - position).sqrMagnitude < (items[nearest].position - position).sqrMagnitude)
-            {
-                nearest = i;
-            }
-        }
-        return (nearest + 1) % items.Count;
+        return (InstanceManager.Instance.FindSoClosePoint(minIndex, position) + 1) % waypointList.items.Count;
     }
 }
