@@ -52,14 +52,12 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                foreach (var mb in behaviours.ToArray())
-                    if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "FixedUpdate");
+                SendToStarted("FixedUpdate");
                 Triggers();
                 Time.inFixedStep = false;
                 RunStarts();
             }
-            foreach (var mb in behaviours.ToArray())
-                if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
+            SendToStarted("Update");
             foreach (var co in coroutines.ToArray())
                 if (coroutines.Contains(co) && frameCount >= co.resumeFrame && Time.time >= co.resumeAt) Step(co);
             foreach (var o in destroyQueue.ToArray()) DestroyNow(o);
@@ -93,6 +91,12 @@ namespace UnityEngine
                     if (c is Image image && image.enabled && image.sprite != null) sb.AppendLine(go.name + " [" + image.sprite.name + "]");
                 }
             foreach (var child in t.children.ToArray()) Print(child, inCanvas, sb);
+        }
+
+        static void SendToStarted(string message)
+        {
+            foreach (var mb in behaviours.ToArray())
+                if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, message);
         }
 
         static void RunStarts()
