@@ -34,6 +34,12 @@ public class GameManager : MonoBehaviour
 
     private List<GameEvent> events = new List<GameEvent>();
 
+    private void Awake()
+    {
+        // The selected train's Count level sets how many carriages InstanceManager.InitTrain spawns.
+        TrainStastController.Instance.stats.carriageCount = saver.paramValues[saver.selectedTrain.GetParamById("Count").lvlUp].carriedge;
+    }
+
     private void Start()
     {
         AudioManager.Instance.PlayMusic(1);

@@ -23,9 +23,13 @@ public class ShopCapacityTrain : MonoBehaviour
 
     public void UpgradeCapacity()
     {
-        if (!locked)
+        if (!locked && param.lvlUp < param.maxLvlUp)
         {
             ShopParamItem.Upgrade(param, ShopManager.Instance.capacityStats[param.lvlUp].capacityCost);
+        }
+        else if (!locked)
+        {
+            AudioManager.Instance.DeniedSound();
         }
     }
 }

@@ -19,7 +19,14 @@ public class ShopParamItem : MonoBehaviour
 
     public void UpgradeParam()
     {
-        Upgrade(param, ShopManager.Instance.capacityStats[param.lvlUp].trainCost);
+        if (param.lvlUp < param.maxLvlUp)
+        {
+            Upgrade(param, ShopManager.Instance.capacityStats[param.lvlUp].trainCost);
+        }
+        else
+        {
+            AudioManager.Instance.DeniedSound();
+        }
     }
 
     /// <summary>

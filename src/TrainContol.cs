@@ -53,10 +53,14 @@ public class TrainContol : MonoBehaviour
 
     /// <summary>
     /// Records the switch choice on the head, every carriage and every bonus train, then hides
-    /// AskUI.
+    /// AskUI. One choice per fork, taken only while the head is still before it.
     /// </summary>
     public void MakeChoise(bool isRight)
     {
+        if (!InstanceManager.Instance.trainStart.isNeedSwitch || InstanceManager.Instance.trainStart.playerChoises.Count > 0)
+        {
+            return;
+        }
         InstanceManager.Instance.trainStart.playerChoises.Add(isRight);
         foreach (TrainEngine engine in InstanceManager.Instance.trainsEngine)
         {

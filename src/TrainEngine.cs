@@ -207,6 +207,7 @@ public class TrainEngine : MonoBehaviour {
         path = GetLeftOrRight().path.ToArray();
         // Consumes the oldest choice. The list must not be empty here, and CheckWp ensures that.
         playerChoises.Remove(playerChoises[0]);
+        if (isMainEngine) { CanvasManager.Instance.SetScreenByName("AskUI", false, false); }
         currentIndex = 0;
         isNeedSwitch = CheckNeedSwitch();
 

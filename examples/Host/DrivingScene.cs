@@ -109,7 +109,7 @@ public static class DrivingScene
         spawner.stopLine = Make("StopLine", prefabs);
 
         TrainStastController stats = Make("TrainStastController", null, typeof(TrainStastController)).GetComponent<TrainStastController>();
-        stats.stats = new TrainStast { speedMax = 20, acceleration = 5, brakepower = 10, totalCapacity = 40, carriageCount = 3, durability = 100, mapCorrection = 1 };
+        stats.stats = new TrainStast { speedMax = 20, acceleration = 5, brakepower = 10, totalCapacity = 40, durability = 100, mapCorrection = 1 };
         stats.askDistance = 3;
 
         SndGameManager sounds = Make("SndGameManager", null, typeof(SndGameManager)).GetComponent<SndGameManager>();

@@ -64,7 +64,15 @@ public static class HostGame
             return "Not shown: " + name;
         }
         Canvas canvas = UnityEngine.Object.FindObjectOfType<Canvas>();
-        command.action(arg);
+        try
+        {
+            command.action(arg);
+        }
+        catch (Exception e)
+        {
+            // As the engine does with a handler's exception: logged, and the game goes on.
+            Debug.Log(e.GetType().Name + ": " + e.Message + " (" + name + ")");
+        }
         Engine.Frame();
         if (canvas == null)
         {

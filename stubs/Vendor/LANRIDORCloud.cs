@@ -45,8 +45,8 @@ public static class LANRIDORCloud
     }
 
     /// <summary>
-    /// One T per non-empty line of the sheet's CSV; the header names T's public fields. A missing
-    /// sheet gives an empty array.
+    /// One T per non-empty line of the sheet's CSV; the header names T's public fields, and a column
+    /// that names none is skipped. A missing sheet gives an empty array.
     /// </summary>
     public static T[] ReadSheet<T>(string bookId, string sheet) where T : new()
     {
@@ -69,6 +69,10 @@ public static class LANRIDORCloud
             for (int c = 0; c < columns.Length; c++)
             {
                 FieldInfo field = typeof(T).GetField(columns[c]);
+                if (field == null)
+                {
+                    continue;
+                }
                 field.SetValue(row, Convert.ChangeType(values[c], field.FieldType, CultureInfo.InvariantCulture));
             }
             rows.Add((T)row);

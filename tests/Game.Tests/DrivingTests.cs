@@ -57,7 +57,7 @@ public class DrivingTests
     [Fact]
     public void TheSelectedTrainStandsAtTheStartWithItsCarriagesInARowBehind()
     {
-        InstanceManager spawner = Drive("cheat", "cheat", "cheatxp", "next", "next", "buy");
+        InstanceManager spawner = Drive("cheat", "cheat", "cheatxp", "next", "next", "buy", "up 3", "up 3");
         Assert.Contains("Cabin [cabin1]", HostGame.Screen());
         Assert.Equal(DrivingScene.LoopPoint(0), Head.transform.position);
         Assert.Equal(3, spawner.trainsEngine.Count);
@@ -112,21 +112,27 @@ public class DrivingTests
         Assert.True(Head.isMakeChoise);
     }
 
+    static TrainEngine[] Parts => InstanceManager.Instance.trainsEngine.Concat(InstanceManager.Instance.btrains).Prepend(Head).ToArray();
+
     [Fact]
-    public void RightAtTheJunctionTakesTheHeadAndEveryCarriageOntoTheRightWay()
+    public void RightAtTheJunctionTakesTheHeadAndEveryCarriageOntoTheRightWayOnce()
     {
         DriveToJunction();
-        Play.Do("right");
+        Play.Do("right", "wait 0.02", "right");
+        Assert.All(Parts, e => Assert.Equal(new[] { true }, e.playerChoises));
         Play.Do("wait 8");
-        Assert.All(InstanceManager.Instance.trainsEngine.Prepend(Head), e => Assert.Equal("PathRight", e.pathCurrentParent.name));
+        Assert.All(Parts, e => Assert.Equal("PathRight", e.pathCurrentParent.name));
     }
 
     [Fact]
-    public void WithNoChoiceEveryPartTakesTheLeftWay()
+    public void WithNoChoiceEveryPartTakesTheLeftWayAndALateClickChangesNone()
     {
         DriveToJunction();
+        Until(() => Head.pathCurrentParent.name == "PathLeft", 2);
+        Assert.DoesNotContain("Which way?", HostGame.Screen());
+        TrainContol.Instance.MakeChoise(true);
         Play.Do("wait 8");
-        Assert.All(InstanceManager.Instance.trainsEngine.Prepend(Head), e => Assert.Equal("PathLeft", e.pathCurrentParent.name));
+        Assert.All(Parts, e => Assert.Equal("PathLeft", e.pathCurrentParent.name));
     }
 
     /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>

@@ -54,20 +54,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void UpgradesStopAtTheTopLevelAndLockedSlotsIgnoreClicks()
-    {
-        Play.Start();
-        Play.Do("cheat", "cheat");
-        ShopManager.Instance.items[0].GetParamById("Speed").lvlUp = 5;
-        Play.Do("up 0");
-        Assert.Equal(5, ShopManager.Instance.items[0].GetParamById("Speed").lvlUp);
-        Assert.True(NoMoneyWindow.Instance.panel.activeSelf);
-        Play.Do("close", "cap 1");
-        Assert.Equal(20000, GameManager.money);
-        Assert.False(NoMoneyWindow.Instance.panel.activeSelf);
-    }
-
-    [Fact]
     public void SheetsShorterThanTheItemsAreIgnoredAndRenamedIdsUpdateTheirParameter()
     {
         Play.Start();

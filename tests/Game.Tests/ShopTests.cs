@@ -92,6 +92,8 @@ public class ShopTests
     public void UpgradingCountPaysAddsAWagonAndOpensASlotAndLasts()
     {
         Play.Start();
+        Play.Do("cap 1");
+        Assert.False(NoMoneyWindow.Instance.panel.activeSelf);
         Play.Do("up 3");
         Assert.True(NoMoneyWindow.Instance.panel.activeSelf);
         Assert.Equal("200", NoMoneyWindow.Instance.priceText.text);
@@ -102,9 +104,15 @@ public class ShopTests
         Assert.Equal(new[] { false, false, true }, Shop.capacityTrain.Take(3).Select(s => s.locked));
         Play.Do("cap 1");
         Assert.Equal(9750, GameManager.money);
+        // At the top level a click pays nothing and opens no window.
+        Play.Do("up 0", "up 0", "up 0", "up 0", "up 0", "up 0", "cap 1", "cap 1", "cap 1", "cap 1", "cap 1");
+        Assert.Equal(new[] { 5, 5 }, new[] { "Speed", "Train1" }.Select(id => Shop.items[0].GetParamById(id).lvlUp));
+        Assert.Equal(9750 - 1500 - 700, GameManager.money);
+        Assert.False(NoMoneyWindow.Instance.panel.activeSelf);
+        Assert.Equal("denied", AudioManager.Instance.gameObject.GetComponents<AudioSource>()[1].playedOneShots.Last().name);
         Play.Restart();
         Assert.Equal(2, Shop.items[0].GetParamById("Count").lvlUp);
-        Assert.Equal(1, Shop.items[0].GetParamById("Train1").lvlUp);
+        Assert.Equal(5, Shop.items[0].GetParamById("Train1").lvlUp);
         Assert.Equal(2, Shop.trains[0].GetComponentsInChildren<Carriedge>().Length);
     }
 
