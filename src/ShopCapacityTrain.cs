@@ -23,13 +23,9 @@ public class ShopCapacityTrain : MonoBehaviour
 
     public void UpgradeCapacity()
     {
-        if (!locked && param.lvlUp < param.maxLvlUp)
+        if (!locked)
         {
-            ShopParamItem.Upgrade(param, ShopManager.Instance.capacityStats[param.lvlUp].capacityCost);
-        }
-        else if (!locked)
-        {
-            AudioManager.Instance.DeniedSound();
+            ShopParamItem.Upgrade(param, c => c.capacityCost);
         }
     }
 }

@@ -19,24 +19,24 @@ public class ShopParamItem : MonoBehaviour
 
     public void UpgradeParam()
     {
-        if (param.lvlUp < param.maxLvlUp)
-        {
-            Upgrade(param, ShopManager.Instance.capacityStats[param.lvlUp].trainCost);
-        }
-        else
-        {
-            AudioManager.Instance.DeniedSound();
-        }
+        Upgrade(param, c => c.trainCost);
     }
 
     /// <summary>
     /// Raises p by one level of the current item when it is below its max and the player can pay
-    /// price; the level is saved and the shop refreshed. Otherwise the no-money window opens.
+    /// the price that cost reads from the level's row; the level is saved and the shop refreshed.
+    /// At the max only the denied sound plays; when money is short the no-money window opens.
     /// Shared by parameter rows and carriage slots.
     /// </summary>
-    public static void Upgrade(ParametrsStats p, int price)
+    public static void Upgrade(ParametrsStats p, System.Func<CapacityValues, int> cost)
     {
-        if (p.lvlUp < p.maxLvlUp && GameManager.money >= price)
+        if (p.lvlUp >= p.maxLvlUp)
+        {
+            AudioManager.Instance.DeniedSound();
+            return;
+        }
+        int price = cost(ShopManager.Instance.capacityStats[p.lvlUp]);
+        if (GameManager.money >= price)
         {
             GameManager.money -= price;
             p.lvlUp++;
