@@ -104,6 +104,7 @@ public class AudioManager : MonoBehaviour
             {
                 if (item.sourceTransform == null || item.source.isPlaying == false)
                 {
+                    item.sourceTransform = sourceTransform;
                     item.source.transform.position = sourceTransform.position;
                     // This sets the source's own volume, so it also changes one-shots still
                     // playing on that source.
