@@ -127,7 +127,7 @@ public class CanvasManagerShop : MonoBehaviour
     public void UpdateXpStatus(float currentXp, int lvl, float currentCup)
     {
         // Example: 30 XP with a cup of 120 fills 0.25. currentCup must be nonzero.
-        xpBar.fillAmount = ((float)currentXp / currentCup);
+        xpBar.fillAmount = currentXp / currentCup;
         foreach (Text item in xpText)
         {
             item.text = string.Format("LEVEL {0}", lvl);

@@ -32,7 +32,6 @@ public class Init : MonoBehaviour {
 		Time.timeScale = 1;
 		canvas = FindObjectOfType<Canvas> ();
 		instLoading = Instantiate (loadingScreen, canvas.transform);
-		Rect rect = canvas.GetComponent<RectTransform> ().rect;
 		instLoading.transform.localPosition = Vector3.zero;
 		foreach (var item in instLoading.GetComponentsInChildren<Image> ()) {
 			if (item.type == Image.Type.Filled) {
@@ -123,6 +122,6 @@ public class Init : MonoBehaviour {
 		}
 		// Progress counts finished prefabs, so 2 of 4 gives 0.5. prefabs must not be empty, since
 		// Start reads prefabs[0].
-		fill.fillAmount = (float) i / (float) prefabs.Length;
+		fill.fillAmount = (float) i / prefabs.Length;
 	}
 }

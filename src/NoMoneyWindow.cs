@@ -31,7 +31,7 @@ public class NoMoneyWindow : MonoBehaviour {
 	/// Records the price and shows the panel, playing an attached Animation if there is one.
 	/// priceText is optional.
 	/// </summary>
-	public void OpenWindow (UnityEngine.Events.UnityAction after, int price) {
+	public void OpenWindow (UnityAction after, int price) {
 		opened = true;
 
 		priceValue = price;

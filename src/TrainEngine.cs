@@ -255,10 +255,7 @@ public class TrainEngine : MonoBehaviour {
     /// </summary>
     public bool CheckPath(Transform[] path)
     {
-        float result = 0.0f;
-      
-
-        result = (path[1].position.x * pathCurrentParent.path[pathCurrentParent.path.Count - 1].right.z - path[1].position.z
+        float result = (path[1].position.x * pathCurrentParent.path[pathCurrentParent.path.Count - 1].right.z - path[1].position.z
          * pathCurrentParent.path[pathCurrentParent.path.Count - 1].right.x);
 
         return result < 0;
@@ -274,8 +271,7 @@ public class TrainEngine : MonoBehaviour {
             List<float> dotRes = new List<float>();
             for(int i =0; i<nextParent.Count; i++)
             {
-                float result;
-                result = nextParent[i].path[0].forward.x * pathCurrentParent.path[pathCurrentParent.path.Count-1].forward.z
+                float result = nextParent[i].path[0].forward.x * pathCurrentParent.path[pathCurrentParent.path.Count-1].forward.z
                    - nextParent[i].path[0].forward.z * pathCurrentParent.path[pathCurrentParent.path.Count - 1].forward.x;
                 dotRes.Add(result);
             }
