@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,10 +36,5 @@ static class Play
             HostGame.Do(line);
         }
         return HostGame.Screen();
-    }
-
-    public static T Find<T>() where T : UnityEngine.Object
-    {
-        return UnityEngine.Object.FindObjectOfType<T>();
     }
 }

@@ -72,7 +72,7 @@ public class ShopTests
         Play.Start();
         Play.Do("next", "buy");
         Assert.True(NoMoneyWindow.Instance.panel.activeSelf);
-        Assert.False(Play.Do("close").Contains("Not enough money"));
+        Assert.DoesNotContain("Not enough money", Play.Do("close"));
         Play.Do("cheat", "next", "buy");
         Assert.False(Shop.items[2].objStats.isOwn);
         Assert.True(NoMoneyWindow.Instance.panel.activeSelf);
