@@ -97,9 +97,9 @@ public class InstanceManager : MonoBehaviour
         // carriages; every pass also spawns one bonus train.
         for (int i = 0; i < TrainStastController.Instance.stats.carriageCount + 1f; i++)
         {
-            GameObject b = Instantiate(bonusTrainPrefab, playerParent.transform);
+            GameObject bonusTrain = Instantiate(bonusTrainPrefab, playerParent.transform);
             
-            btrains.Add(b.GetComponent<TrainEngine>());
+            btrains.Add(bonusTrain.GetComponent<TrainEngine>());
 
             // endTrainsList is empty only on the first pass, which is the head.
             if (endTrainsList.Count < 1)
@@ -133,7 +133,7 @@ public class InstanceManager : MonoBehaviour
                 cr.isSpawnPeople = false;
                 
                 trainStart.carriedge = cr.startTrain.gameObject;
-                trainStart.endtrain = b;
+                trainStart.endtrain = bonusTrain;
 
                 endTrainsList.Add(cr.endTraind);
 
@@ -149,8 +149,8 @@ public class InstanceManager : MonoBehaviour
             }
             else
             {
-                GameObject c = Instantiate(carriedgePrefab[trainNumber].gameObject, playerParent.transform);
-                trainsEngine.Add(c.GetComponentInChildren<TrainEngine>());
+                GameObject carriage = Instantiate(carriedgePrefab[trainNumber].gameObject, playerParent.transform);
+                trainsEngine.Add(carriage.GetComponentInChildren<TrainEngine>());
                 trainsEngine[trainsEngine.Count - 1].transform.parent = playerParent.transform;
                 trainsEngine[trainsEngine.Count - 1].pathCurrentParent = trainStart.pathCurrentParent;
                 trainsEngine[trainsEngine.Count - 1].path = trainStart.path;
@@ -160,7 +160,7 @@ public class InstanceManager : MonoBehaviour
                 trainsEngine[trainsEngine.Count - 1].transform.rotation = endTrainsList[endTrainsList.Count - 1].transform.rotation;
                 trainsEngine[trainsEngine.Count - 1].startIndex = trainStart.currentIndex;
 
-                Carriedge cr = c.GetComponent<Carriedge>();
+                Carriedge cr = carriage.GetComponent<Carriedge>();
                 cr.startTrain.position = trainsEngine[trainsEngine.Count - 1].transform.position;
                 cr.startTrain.rotation = trainsEngine[trainsEngine.Count - 1].transform.rotation;
                 cr.Init();
@@ -171,7 +171,7 @@ public class InstanceManager : MonoBehaviour
                 cr.isSpawnPeople = false;
 
                 trainsEngine[trainsEngine.Count - 1].carriedge = cr.startTrain.gameObject;
-                trainsEngine[trainsEngine.Count - 1].endtrain = b;
+                trainsEngine[trainsEngine.Count - 1].endtrain = bonusTrain;
 
                 endTrainsList.Add(cr.endTraind);
 
@@ -231,15 +231,15 @@ public class InstanceManager : MonoBehaviour
     /// Returns the index of the nearest waypoint at or after i, and i must be a valid index. On
     /// ties the earlier index wins because the comparison is strict.
     /// </summary>
-    public int FindSoClosePoint(int i, Vector3 tr)
+    public int FindSoClosePoint(int i, Vector3 position)
     {
-        float m = (WaypointCircuit.Instance.waypointList.items[i].position - tr).magnitude;
+        float minDistance = (WaypointCircuit.Instance.waypointList.items[i].position - position).magnitude;
         for (int j = i + 1; j < WaypointCircuit.Instance.waypointList.items.Count; j++)
         {
-            float m1 = (WaypointCircuit.Instance.waypointList.items[j].position - tr).magnitude;
-            if (m > m1)
+            float distance = (WaypointCircuit.Instance.waypointList.items[j].position - position).magnitude;
+            if (minDistance > distance)
             {
-                m = m1;
+                minDistance = distance;
                 i = j;
             }
         }

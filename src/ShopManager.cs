@@ -347,10 +347,10 @@ public class ShopManager : MonoBehaviour {
 	/// hidden.
 	/// </summary>
 	public void InitParametrs (int index) {
-		int tbad = 0;
+		int shown = 0;
 		for (int i = 0; i < parametrs.Count; i++) {
-			if (i < items[index].paramStats.Count && items[index].paramStats[i].id != "People" && tbad < countParametrs) {
-				tbad++;
+			if (i < items[index].paramStats.Count && items[index].paramStats[i].id != "People" && shown < countParametrs) {
+				shown++;
 				parametrs[i].gameObject.SetActive (true);
 				parametrs[i].Init (items[index].paramStats[i]);
 			} else {

@@ -228,18 +228,18 @@ public class TrainEngine : MonoBehaviour {
         nextParent = new List<PathParent>();
         if (objParents.Length > 1)
         {
-            foreach (PathParent objTemp in objParents)
+            foreach (PathParent candidate in objParents)
             {                 
-                if (objTemp != pathCurrentParent && objTemp != prevPathCurrentParent)
+                if (candidate != pathCurrentParent && candidate != prevPathCurrentParent)
                 {
                     // A candidate is any other path whose start, in GetPath order, lies within 0.5
                     // units of the current end and that passes CheckPath.
-                    if ((objTemp.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count-1].position)[0].position - pathCurrentParent.path[pathCurrentParent.path.Count - 1].position).magnitude < 0.5f
-                        && CheckPath(objTemp.path.ToArray()))
+                    if ((candidate.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count-1].position)[0].position - pathCurrentParent.path[pathCurrentParent.path.Count - 1].position).magnitude < 0.5f
+                        && CheckPath(candidate.path.ToArray()))
                     {
                         // Rewrites the candidate's own waypoint list in GetPath order.
-                        objTemp.path = new List<Transform>(objTemp.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count - 1].position));
-                        nextParent.Add(objTemp);
+                        candidate.path = new List<Transform>(candidate.GetPath(pathCurrentParent.path[pathCurrentParent.path.Count - 1].position));
+                        nextParent.Add(candidate);
                     }
                                                        
                 }
@@ -268,20 +268,20 @@ public class TrainEngine : MonoBehaviour {
         // set only as leftPath.
         if(nextParent.Count > 1)
         {
-            List<float> dotRes = new List<float>();
+            List<float> crossRes = new List<float>();
             for(int i =0; i<nextParent.Count; i++)
             {
                 float result = nextParent[i].path[0].forward.x * pathCurrentParent.path[pathCurrentParent.path.Count-1].forward.z
                    - nextParent[i].path[0].forward.z * pathCurrentParent.path[pathCurrentParent.path.Count - 1].forward.x;
-                dotRes.Add(result);
+                crossRes.Add(result);
             }
             
 
             if (nextParent.Count > 1)
             {
-            Debug.Log(dotRes[0] + "_" + dotRes[1]);
+            Debug.Log(crossRes[0] + "_" + crossRes[1]);
 
-                if (dotRes[0] > dotRes[1])
+                if (crossRes[0] > crossRes[1])
                 {
                     rightPath = nextParent[0];
                     leftPath = nextParent[1];
@@ -323,10 +323,10 @@ public class TrainEngine : MonoBehaviour {
         }
         else
         {
-            var SL = other.GetComponent<SpeedLimit>();
-            if (SL != null)
+            var speedLimit = other.GetComponent<SpeedLimit>();
+            if (speedLimit != null)
             {
-            SL.Interact(path, currentIndex);
+            speedLimit.Interact(path, currentIndex);
 
             }
 

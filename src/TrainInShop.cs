@@ -56,11 +56,11 @@ public class TrainInShop : MonoBehaviour {
 
     public void AddCarriedge()
     {        
-        GameObject gm = Instantiate(carriedge[Random.Range(0, carriedge.Count)].gameObject, endtrain.position , endtrain.rotation, transform);
-        gm.transform.position = endtrain.position;
-        gm.transform.rotation = endtrain.rotation;
+        GameObject wagon = Instantiate(carriedge[Random.Range(0, carriedge.Count)].gameObject, endtrain.position , endtrain.rotation, transform);
+        wagon.transform.position = endtrain.position;
+        wagon.transform.rotation = endtrain.rotation;
        // Moves the attach point to the new wagon's end so the next wagon goes behind it.
-       endtrain = gm.GetComponent<Carriedge>().endTraind;
+       endtrain = wagon.GetComponent<Carriedge>().endTraind;
     }
 
     void OnEnable()
