@@ -12,13 +12,13 @@ public static class DrivingScene
     public const int LoopPoints = 44;
     public const float LoopStep = 7.5f;
     public const float Radius = 30;
-    static readonly Vector3 center = new Vector3(0, 0, 60);
+    public static readonly Vector3 Center = new Vector3(0, 0, 60);
 
     /// <summary>The loop's waypoint k: counter-clockwise from angle 0, open by a gap at the end.</summary>
     public static Vector3 LoopPoint(int k)
     {
         float a = k * LoopStep * Mathf.Deg2Rad;
-        return center + new Vector3(Radius * (float)System.Math.Cos(a), 0, Radius * (float)System.Math.Sin(a));
+        return Center + new Vector3(Radius * (float)System.Math.Cos(a), 0, Radius * (float)System.Math.Sin(a));
     }
 
     public static void Build()

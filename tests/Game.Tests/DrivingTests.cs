@@ -69,11 +69,11 @@ public class DrivingTests
         Assert.Equal(new[] { false, false, false, true }, cars.Select(c => c.bigObstacleEnd.activeSelf));
         float[] gaps = { 10, 8, 8, 8 };
         Vector3 front = Head.transform.position;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < gaps.Length; i++)
         {
             Vector3 end = spawner.endTrainsList[i].position;
             Assert.InRange(Vector3.Distance(front, end), gaps[i] - 0.5f, gaps[i] + 0.01f);
-            Assert.InRange((end - new Vector3(0, 0, 60)).magnitude, DrivingScene.Radius - 5, DrivingScene.Radius + 0.01f);
+            Assert.InRange((end - DrivingScene.Center).magnitude, DrivingScene.Radius - 5, DrivingScene.Radius + 0.01f);
             front = end;
         }
         Assert.Equal(100, TrainStastController.Instance.status.durability);
@@ -90,7 +90,7 @@ public class DrivingTests
         Assert.InRange(speed, 5, 20);
         Assert.InRange(TrainStastController.Instance.status.angle, 10, 40);
         Assert.True(engine.pitch > 0.5f && engine.volume > 0.5f);
-        Assert.InRange((Head.transform.position - new Vector3(0, 0, 60)).magnitude, DrivingScene.Radius - 2, DrivingScene.Radius + 0.5f);
+        Assert.InRange((Head.transform.position - DrivingScene.Center).magnitude, DrivingScene.Radius - 2, DrivingScene.Radius + 0.5f);
         Assert.True(Head.transform.position.z > 70);
         TrainEngine[] parts = spawner.trainsEngine.Prepend(Head).ToArray();
         for (int i = 1; i < parts.Length; i++)

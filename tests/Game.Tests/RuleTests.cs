@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches that the scenes rest on.</summary>
 public class RuleTests
 {
     static void Drive()
